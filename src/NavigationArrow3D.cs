@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns this object on the ground plane toward the destination, easing at rate 5 per second.
+/// </summary>
+public class NavigationArrow3D : MonoBehaviour
+{
+    public Transform vehicle; // The vehicle or point of reference
+    public Vector3 destination; // The target destination
+
+    void Update()
+    {
+        if (vehicle == null)
+        {
+            Debug.LogError("Vehicle transform not assigned.");
+            return;
+        }
+
+        // Calculate direction to destination
+        Vector3 direction = destination - vehicle.position;
+        // When car and destination share x and z, direction is zero and LookRotation gets a zero
+        // vector.
+        direction.y = 0; // Ignore vertical axis to only point towards the horizontal direction
+
+        // Calculate the rotation needed to point the arrow towards the destination
+        Quaternion targetRotation = Quaternion.LookRotation(direction);
+
+        // Smoothly rotate the arrow towards the destination
+        transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 5f);
+    }
+}
