@@ -134,6 +134,8 @@ public static class Host
         navigation.destinationArrow = Shown("DestinationArrow");
         navigation.backArrow = Shown("BackArrow");
         mapController.mapPanel = navigation.mapPanel;
+        navigation.pathDrawer = new GameObject("Route").AddComponent<PathDrawer>();
+        navigation.pathDrawer.gameObject.AddComponent<LineRenderer>();
 
         mapUI.destinationA = destination;
         mapUI.destinationB = pointB;
@@ -163,6 +165,8 @@ public static class Host
             OnClick("Destination" + i, () => navigation.OnDestinationSelected(index));
         }
         OnClick("DestinationA", mapUI.SetDestinationA);
+        OnClick("DestinationB", mapUI.SetDestinationB);
+        OnClick("DestinationC", mapUI.SetDestinationC);
         OnClick("Next", popups.OnNextButtonPressed);
         OnClick("Home", ui.OnHomeButtonPressed);
         OnClick("About", ui.OnAboutButtonPressed);

@@ -9,14 +9,27 @@ public class MapUIController : MonoBehaviour
     public Transform destinationB; // Example destination B
     public Transform destinationC; // Example destination C
 
-    /// <summary>
-    /// Only A is wired; fields B and C are set in the Inspector but unused here.
-    /// </summary>
     public void SetDestinationA()
     {
         if (navigationArrow != null && destinationA != null)
         {
             navigationArrow.destination = destinationA.position;  // Set the destination to destinationA
+        }
+    }
+
+    public void SetDestinationB()
+    {
+        if (navigationArrow != null && destinationB != null)
+        {
+            navigationArrow.destination = destinationB.position;  // Set the destination to destinationB
+        }
+    }
+
+    public void SetDestinationC()
+    {
+        if (navigationArrow != null && destinationC != null)
+        {
+            navigationArrow.destination = destinationC.position;  // Set the destination to destinationC
         }
     }
 }

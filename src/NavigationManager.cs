@@ -19,6 +19,7 @@ public class NavigationManager : MonoBehaviour
     public GameObject straightRightArrow;   // Arrow UI element for straight + right turn
     public GameObject destinationArrow;     // Arrow UI element for destination marker
     public GameObject backArrow;            // Arrow UI element for U-turn
+    public PathDrawer pathDrawer;           // Draws the route to the selected destination
     private Transform selectedDestination;   // Selected destination from the map
 
     private WaypointZone currentWaypointZone;
@@ -60,9 +61,8 @@ public class NavigationManager : MonoBehaviour
             if (destinationTimer >= destinationWaitTime)
             {
                 HideAllArrows();
-                // Cleared so the popup shows once, but a destination zone still in range sets it
-                // again next frame.
                 reachedDestination = false;  // Reset so this only happens once per destination
+                selectedDestination = null;  // Navigation stops until a destination is chosen again
                 destinationTimer = 0f;       // Reset the timer
                 if (destinationPopup != null)
                 {
@@ -147,6 +147,11 @@ public class NavigationManager : MonoBehaviour
             pathPoints.Add(point.position);
         }
         pathPoints.Add(selectedDestination.position); // End at the destination
+
+        if (pathDrawer != null)
+        {
+            pathDrawer.DrawPath(pathPoints.ToArray()); // Draw the route
+        }
     }
 
     /// <summary>
