@@ -24,7 +24,10 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         foreach (string key in words.Skip(1)) Input.held.Add(Enum.Parse<KeyCode>(key, true));
     }
     else if (words[0] == "wait" && float.TryParse(argument, out float seconds)) Host.Wait(seconds);
-    else if (words[0] == "click" && Host.Click(argument)) { }
+    else if (words[0] == "click" && Host.Click(argument))
+    {
+        // The click ran in a frame of its own.
+    }
     else if (words[0] == "velocity" && body != null && words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float z))
         body.velocity = new Vector3(x, 0, z);
     else if (words[0] == "slip" && float.TryParse(argument, out float slip))
