@@ -17,7 +17,6 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) continue;
     string argument = words.Length > 1 ? words[1] : "";
-    var body = Object.FindObjectOfType<Rigidbody>();
     if (words[0] == "hold" && words.Skip(1).All(w => Enum.TryParse(w, true, out KeyCode _)))
     {
         Input.held.Clear();
@@ -28,7 +27,7 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
     {
         // The click ran in a frame of its own.
     }
-    else if (words[0] == "velocity" && body != null && words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float z))
+    else if (words[0] == "velocity" && Object.FindObjectOfType<Rigidbody>() is Rigidbody body && words.Length == 3 && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float z))
         body.velocity = new Vector3(x, 0, z);
     else if (words[0] == "slip" && float.TryParse(argument, out float slip))
         foreach (var wheel in Object.FindObjectsOfType<WheelCollider>()) wheel.groundForwardSlip = slip;

@@ -62,16 +62,17 @@ public class JobTests
     {
         Game();
         WheelColliders wheels = Car.colliders;
+        var all = new[] { wheels.FRWheel, wheels.FLWheel, wheels.RRWheel, wheels.RLWheel };
         Assert.Equal(2f, wheels.RLWheel.forwardFriction.stiffness);
         Assert.Equal(0.3f, wheels.FRWheel.sidewaysFriction.extremumSlip);
         Hold(KeyCode.W, KeyCode.A);
-        Assert.Equal(new[] { 0f, 0f, 1500f, 1500f }, new[] { wheels.FRWheel, wheels.FLWheel, wheels.RRWheel, wheels.RLWheel }.Select(w => w.motorTorque));
+        Assert.Equal(new[] { 0f, 0f, 1500f, 1500f }, all.Select(w => w.motorTorque));
         Assert.Equal(-30f, wheels.FLWheel.steerAngle);
         Hold(KeyCode.S, KeyCode.D);
         Assert.Equal(-1500f, wheels.RLWheel.motorTorque);
         Assert.Equal(30f, wheels.FRWheel.steerAngle);
         Hold(KeyCode.Space);
-        Assert.Equal(new[] { 2100f, 2100f, 5400f, 5400f }, new[] { wheels.FRWheel, wheels.FLWheel, wheels.RRWheel, wheels.RLWheel }.Select(w => w.brakeTorque));
+        Assert.Equal(new[] { 2100f, 2100f, 5400f, 5400f }, all.Select(w => w.brakeTorque));
         Drive(0, 10);
         Host.Wait(1);
         Assert.Equal(36f, Car.GetSpeed(), 3);

@@ -76,7 +76,8 @@ namespace UnityEngine
         public static void RunFrame()
         {
             SceneManager.LoadRequested();
-            foreach (var behaviour in Behaviours())
+            List<MonoBehaviour> behaviours = SceneManager.objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            foreach (var behaviour in behaviours)
             {
                 if (!behaviour.started && behaviour.gameObject.activeSelf)
                 {
@@ -90,15 +91,12 @@ namespace UnityEngine
             }
             foreach (var method in new[] { "Update", "LateUpdate" })
             {
-                foreach (var behaviour in Behaviours())
+                foreach (var behaviour in behaviours)
                 {
                     if (behaviour.started && behaviour.gameObject.activeSelf) behaviour.Call(method);
                 }
             }
         }
-
-        static List<MonoBehaviour> Behaviours() =>
-            SceneManager.objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
     }
 
     public static class Time
