@@ -18,9 +18,8 @@ public class NavigationArrow3D : MonoBehaviour
 
         // Calculate direction to destination
         Vector3 direction = destination - vehicle.position;
-        // When car and destination share x and z, direction is zero and LookRotation gets a zero
-        // vector.
         direction.y = 0; // Ignore vertical axis to only point towards the horizontal direction
+        if (direction.magnitude < 0.001f) return; // Car over the destination: keep the current heading
 
         // Calculate the rotation needed to point the arrow towards the destination
         Quaternion targetRotation = Quaternion.LookRotation(direction);
