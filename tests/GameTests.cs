@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>The game as the example host builds and runs it; the engine's state is shared, so tests run one at a time.</summary>
-public class JobTests
+public class GameTests
 {
     static CarController Car => Object.FindObjectOfType<CarController>();
     static NavigationManager Navigation => Object.FindObjectOfType<NavigationManager>();
@@ -58,7 +58,7 @@ public class JobTests
         Assert.True(Vector3.Distance(expected, actual) < within, $"expected {expected}, got {actual}");
 
     [Fact]
-    public void Job1_CarDrivesSteersAndBrakesTheWheels()
+    public void CarDrivesSteersAndBrakesTheWheels()
     {
         Game();
         WheelColliders wheels = Car.colliders;
@@ -80,7 +80,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_CameraEasesBehindTheCarAlongItsTravelAndLooksAtIt()
+    public void CameraEasesBehindTheCarAlongItsTravelAndLooksAtIt()
     {
         Game();
         Assert.True(Object.FindObjectOfType<CameraController>().driverCamera.gameObject.activeSelf);
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_HudShowsWeatherClockAndSpeed()
+    public void HudShowsWeatherClockAndSpeed()
     {
         Game();
         Drive(0, 10);
@@ -103,7 +103,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_HomeMenuShowsHelpStartsAndExits()
+    public void HomeMenuShowsHelpStartsAndExits()
     {
         Host.Start();
         Assert.False(Shown("HelpPanel"));
@@ -118,7 +118,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_HelpTextFillsWhenThePanelFirstOpens()
+    public void HelpTextFillsWhenThePanelFirstOpens()
     {
         Host.Start();
         var help = Host.shownObjects.Single(o => o.name == "HelpPanel");
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_MapButtonTogglesThePanelAndCloseHidesIt()
+    public void MapButtonTogglesThePanelAndCloseHidesIt()
     {
         Game();
         Assert.False(Shown("MapPanel"));
@@ -144,7 +144,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_ArrowTurnsTowardDestinationsAToC()
+    public void ArrowTurnsTowardDestinationsAToC()
     {
         Game();
         foreach (var (button, toward) in new[] { ("DestinationB", new Vector3(60, 0, 80)), ("DestinationC", new Vector3(-60, 0, 40)), ("DestinationA", new Vector3(0, 0, 80)) })
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_ChoosingADestinationClosesTheMapShowsTheArrowAndDrawsTheRoute()
+    public void ChoosingADestinationClosesTheMapShowsTheArrowAndDrawsTheRoute()
     {
         Game();
         Assert.Empty(ShownArrows());
@@ -174,7 +174,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_SpeedSignShowsNearItsZone()
+    public void SpeedSignShowsNearItsZone()
     {
         Game();
         Assert.False(Shown("Speed60Sign"));
@@ -184,7 +184,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_NextShowsThePopupsInTurn()
+    public void NextShowsThePopupsInTurn()
     {
         Game();
         Assert.Equal(new[] { true, false, false }, new[] { "WelcomePopup", "ControlsPopup", "MapPopup" }.Select(Shown));
@@ -193,7 +193,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_AboutAndHelpPanelsOpenAndCloseAndHomeReturns()
+    public void AboutAndHelpPanelsOpenAndCloseAndHomeReturns()
     {
         Game();
         Assert.False(Shown("AboutPanel") || Shown("GameHelpPanel"));
